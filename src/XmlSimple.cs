@@ -88,8 +88,7 @@ namespace CSLib.Xml
 		//
 		public XmlAttribute GetAttr(XmlNode node, int pos)
 		{
-			// A negative pos is not rejected here and reaches the indexer.
-			if( node == null || node.Attributes.Count <= pos )
+			if( node == null || pos < 0 || node.Attributes.Count <= pos )
 				return	null;
 			return node.Attributes[pos];
 		}

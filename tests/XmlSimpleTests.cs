@@ -59,6 +59,13 @@ namespace CSLib.Xml.Tests
 			Assert.Null(m_Xml.GetAttrsValues(null, "missing"));
 		}
 		[Fact]
+		public void OutOfRangePositionsGiveNullOrFalse()
+		{
+			Assert.Null(m_Xml.GetAttrValue(null, "item", 5));
+			Assert.Null(m_Xml.GetAttrValue(null, "item", -1));
+			Assert.False(m_Xml.SetAttrValue(null, "box", -2, "v"));
+		}
+		[Fact]
 		public void WriteAttributes()
 		{
 			Assert.True(m_Xml.SetAttrValue(null, "item", 1, "4"));

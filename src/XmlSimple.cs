@@ -225,11 +225,11 @@ namespace CSLib.Xml
 			}
 			else
 			{
-				// When the named sibling is not found the node is not inserted, yet true is still
-				// returned.
+				// When the named sibling is not found the node is not inserted, and false is returned.
 				XmlNode siblingNode = GetNode(parent, sibling);
-				if( siblingNode != null )
-					parent.InsertAfter(newNode, siblingNode);
+				if( siblingNode == null )
+					return	false;
+				parent.InsertAfter(newNode, siblingNode);
 			}
 			return	true;
 		}

@@ -103,6 +103,12 @@ namespace CSLib.Xml.Tests
 			Assert.Equal("<inv><item sku=\"A1\" qty=\"3\" /><second /><box id=\"9\" /><last a=\"\" b=\"\" /></inv>", m_Xml.Document.OuterXml);
 		}
 		[Fact]
+		public void AddNewNodeAfterAMissingSiblingGivesFalse()
+		{
+			Assert.False(m_Xml.AddNewNode(null, "other", new[] { "a" }, "nope"));
+			Assert.Null(m_Xml.GetNode(null, "other"));
+		}
+		[Fact]
 		public void DeleteNode()
 		{
 			Assert.True(m_Xml.DeleteNode(null, "item"));

@@ -61,19 +61,18 @@ namespace CSLib.Xml
 		//
 		public bool LoadFormLayout(string name, Form form)
 		{
-			// Any missing attribute makes Get return null, which Convert.ToInt32 turns into 0, so
-			// a partly written entry can place the form at 0,0 with zero size.
+			// A missing or empty value makes int.Parse throw, and false is returned.
 			if( !m_Xml.Load(Path) )
 				return false;
 			try
 			{
-				form.Left	= Convert.ToInt32(Get(name, "x"));
-				form.Top	= Convert.ToInt32(Get(name, "y"));
-				form.Width	= Convert.ToInt32(Get(name, "w"));
-				form.Height	= Convert.ToInt32(Get(name, "h"));
+				form.Left	= int.Parse(Get(name, "x"));
+				form.Top	= int.Parse(Get(name, "y"));
+				form.Width	= int.Parse(Get(name, "w"));
+				form.Height	= int.Parse(Get(name, "h"));
 				// The stored number is cast straight to FormWindowState, for example 2 gives
 				// Maximized.
-				form.WindowState = (FormWindowState)(Convert.ToInt32(Get(name, "ws")));
+				form.WindowState = (FormWindowState)(int.Parse(Get(name, "ws")));
 				return true;
 			}
 			catch(Exception) {}

@@ -85,11 +85,12 @@ namespace CSLib.Xml.Tests
 			}
 		}
 		[Fact]
-		public void LoadFormLayoutOfAnEmptyEntryLeavesTheForm()
+		public void LoadFormLayoutOfAnEmptyOrMissingEntryLeavesTheForm()
 		{
 			using( Form form = new Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(10, 20, 300, 200) } )
 			{
 				Assert.False(m_Settings.LoadFormLayout("Empty", form));
+				Assert.False(m_Settings.LoadFormLayout("Missing", form));
 				Assert.Equal(new Rectangle(10, 20, 300, 200), form.Bounds);
 			}
 		}

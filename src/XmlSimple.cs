@@ -21,8 +21,8 @@ namespace CSLib.Xml
 		{
 			try
 			{
-				// Load errors are swallowed and reported as false; after a failed load the
-				// previous document contents remain in place.
+				// Load errors are swallowed and reported as false; a failed load leaves the
+				// document empty, or holding only what was read before the error.
 				m_Document.Load(path);
 			}
 			catch(System.Exception)
